@@ -88,6 +88,7 @@ public class player_gun : MonoBehaviour
                 ads.PlayOneShot(no_ammo_sound, 0.25f);
             }
         }
+        total_ammo_text.text = "" + total_ammo.ToString("00");
         if (total_ammo == 0)
         {
             total_ammo_text.text = "--";
@@ -101,7 +102,6 @@ public class player_gun : MonoBehaviour
         {
             current_ammo_text.color = Color.white;
         }
-        total_ammo_text.text = "" + total_ammo.ToString("00");
 
 
         if (Input.GetMouseButton(0))
