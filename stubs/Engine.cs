@@ -192,6 +192,7 @@ public static class PlayerLoop
         objects.Clear();
         destroys.Clear();
         coroutines.Clear();
+        started.Clear();
         SceneManager.loading = null;
         scenes[index]();
     }
