@@ -120,8 +120,8 @@ public class player_gun : MonoBehaviour
                     StartCoroutine(reloading());
                     // The magazine refills as soon as the reload starts. is_reloading only blocks
                     // firing until reloading_time has passed.
-                    current_ammo = max_magazine_ammo;
-                    total_ammo -= max_magazine_ammo;
+                    current_ammo = System.Math.Min(max_magazine_ammo, total_ammo);
+                    total_ammo -= current_ammo;
                 }
             }
         }
@@ -148,11 +148,11 @@ public class player_gun : MonoBehaviour
 
         if (IS_shotgun)
         {
-            // The spread shot spends three rounds, one per pellet, and each pellet gets its own
-            // random offset.
-            current_ammo -= 3;
-            for (j = 1; j <= 3; j++)
+            // The spread shot spends up to three rounds, one per pellet, and each pellet gets its
+            // own random offset.
+            for (j = 1; j <= 3 && current_ammo > 0; j++)
             {
+                current_ammo--;
                 // Random.Range with int arguments excludes the upper bound, so accuracy 2 gives
                 // offsets from -2 to 1.
                 alpha.x = Random.Range(-accuracy, accuracy);

@@ -159,14 +159,12 @@ public class AudioSource : Behaviour
     }
 }
 
-// Only keeps whether it plays: the rest is a renderer's.
+// A renderer's: nothing here.
 public class ParticleSystem : Component
 {
-    public bool isPlaying;
+    public void Play() { }
 
-    public void Play() => isPlaying = true;
-
-    public void Stop() => isPlaying = false;
+    public void Stop() { }
 }
 
 public class AsyncOperation

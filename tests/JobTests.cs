@@ -120,11 +120,12 @@ public class JobTests
         var audio = gun.GetComponent<AudioSource>();
         Run(1);
         Assert.Equal("10", gun.total_ammo_text.text);
+        gun.total_ammo = 4;
         gun.current_ammo = 0;
         Run(51, true);
-        Assert.Equal(10, gun.current_ammo);
+        Assert.Equal(4, gun.current_ammo);
         Run(1, true);
-        Assert.Equal(9, gun.current_ammo);
+        Assert.Equal(3, gun.current_ammo);
         gun.current_ammo = 0;
         Run(1);
         Run(1, true);
