@@ -158,7 +158,7 @@ public class player_gun : MonoBehaviour
                 alpha.x = Random.Range(-accuracy, accuracy);
                 alpha.y = Random.Range(-accuracy, accuracy);
                 alpha.z = 0f;
-                var clone = Instantiate(bullet, transform.position, transform.rotation) as Rigidbody;
+                var clone = Instantiate(bullet, transform.position, transform.rotation);
                 clone.tag = "Bullet";
                 clone.velocity = transform.forward * bullet_force + alpha;
                 Destroy(clone.gameObject, 3f);
@@ -170,7 +170,7 @@ public class player_gun : MonoBehaviour
             alpha.x = Random.Range(-accuracy, accuracy);
             alpha.y = Random.Range(-accuracy, accuracy);
             alpha.z = 0f;
-            var clone = Instantiate(bullet, transform.position + transform.forward, Quaternion.Euler(new Vector3(0f, 90f, 90f))) as Rigidbody;
+            var clone = Instantiate(bullet, transform.position + transform.forward, Quaternion.Euler(new Vector3(0f, 90f, 90f)));
             clone.tag = "Bullet";
             clone.velocity = transform.forward * bullet_force + alpha; 
             Destroy(clone.gameObject, 3f);
